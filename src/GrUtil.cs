@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public static class GrUtil {
+
+	public static int font100 = 100;
+	public static int font60 = 60;
+	public static int font40 = 40;
+	public static int font32 = 32;
+	public static int font24 = 24;
+	public static int font16 = 16;
+
+	private static bool yetFont = true;
+
+	public static bool statusMenuButton = false;
+
+	public static bool statusResultButton = false;
+
+	public static string SelectMessage(string ja, string en) {
+		if (Application.systemLanguage == SystemLanguage.Japanese) {
+			return ja;
+		}
+		else {
+			return en;
+		}
+	}
+
+	public static void  Init() {
+		SetFont();
+	}
+
+	public static void SetFont() {
+		if (yetFont) {
+			// Sizes are per-mille of screen height; 60 on a 1920-pixel screen gives 115.
+			font100 = (int)((float)100 * Screen.height / 1000.0f);
+			font60 = (int)((float)60 * Screen.height / 1000.0f);
+			font40 = (int)((float)40 * Screen.height / 1000.0f);
+			font32 = (int)((float)32 * Screen.height / 1000.0f);
+			font24 = (int)((float)24 * Screen.height / 1000.0f);
+			font16 = (int)((float)16 * Screen.height / 1000.0f);
+			// Set once so later Init calls keep the first computed sizes.
+			yetFont = false;
+		}
+	}
+}
