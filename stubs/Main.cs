@@ -99,8 +99,8 @@ public static class UnityPlayer {
 		}
 
 		gui.guiMenu = Texture("guiMenu", 11, 0.5f, 0.5f);
-		gui.guiMenuNew = Button("guiMenuNew", 11, 0.5f, 0.5f, "New Game", 1, "StartGame", player);
-		gui.guiMenuContinue = Button("guiMenuContinue", 11, 0.5f, 2f, "Continue", 1, "ContinueGame", player);
+		gui.guiMenuNew = Button("guiMenuNew", 11, 0.5f, 0.4f, "New Game", 1, "StartGame", player);
+		gui.guiMenuContinue = Button("guiMenuContinue", 11, 0.5f, 0.6f, "Continue", 1, "ContinueGame", player);
 		Text("guiInfo", 11, 0.5f, 0.15f).gameObject.AddComponent<InfoScript>();
 
 		gui.guiResult = Texture("guiResult", 10, 0.5f, 0.5f);
