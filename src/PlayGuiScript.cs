@@ -57,7 +57,7 @@ public class PlayGuiScript : MonoBehaviour {
 	}
 
 	private void RequestShowMenu(int st) {
-		int stageLast = (int) UserScript.Get<int>("LEVEL_LAST");
+		int stageLast = (int) UserScript.Get<int>(UserScript.LEVEL_LAST);
 		Debug.Log(stageLast);
 		if (stageLast > 0) {
 			// With a saved level, New drops to 0.4 and Continue shows at 0.6; otherwise Continue
@@ -81,9 +81,9 @@ public class PlayGuiScript : MonoBehaviour {
 	}
 
 	private void ContinueGame(int st) {
-		int stageLast = (int) UserScript.Get<int>("LEVEL_LAST");
+		int stageLast = (int) UserScript.Get<int>(UserScript.LEVEL_LAST);
 		// After a win, continuing starts the next stage; after a loss it repeats the last one.
-		if ((int)UserScript.Get<UserScript.CurrentResult>("C_RESULT")
+		if ((int)UserScript.Get<UserScript.CurrentResult>(UserScript.CURRENT_RESULT)
 			== ((int)UserScript.CurrentResult.Win)
 		) {
 			stageLast++;
@@ -93,7 +93,7 @@ public class PlayGuiScript : MonoBehaviour {
 
 	private void StartGame(int stage) {
 		// Saved first so Continue can resume this stage even if the app closes mid-game.
-		UserScript.Set("LEVEL_LAST", stage);
+		UserScript.Set(UserScript.LEVEL_LAST, stage);
 		GrUtil.statusMenuButton = false;
 		GrUtil.statusResultButton = false;
 		typeUpdate = TYPE_UPDATE.NONE;
@@ -192,8 +192,8 @@ public class PlayGuiScript : MonoBehaviour {
 		guiTime.guiText.text = "<size=" + GrUtil.font40 + ">limit " + limit.ToString("f0") + " | time " + time.ToString("f2") + " sec</size>";
 	}
 	private void RequestSetCurrent() {
-		guiScore.guiText.text = "<size=" + GrUtil.font40 + ">stage " + (int)UserScript.Get<int>("C_LEVEL")
-			+ " high " + (int)UserScript.Get<int>("LEVEL_HIGH")
+		guiScore.guiText.text = "<size=" + GrUtil.font40 + ">stage " + (int)UserScript.Get<int>(UserScript.CURRENT_LEVEL)
+			+ " high " + (int)UserScript.Get<int>(UserScript.LEVEL_HIGH)
 			+ System.Environment.NewLine
 			+ "point " + UserScript.GetPoint()
 			+ " total " + UserScript.GetAllPoint()

@@ -201,7 +201,7 @@ public static class UserScript {
 	}
 	public static int GunUp() {
 		// Bullet count is kept in the range 1 to 5, matching the five ammo icons.
-		if (bulletNum < 5) {
+		if (bulletNum < MAX_BULLET) {
 			bulletNum++;
 			UserScript.Set(BULLET_NUM, bulletNum);
 		}
