@@ -31,12 +31,12 @@ public static class GrUtil {
 	public static void SetFont() {
 		if (yetFont) {
 			// Sizes are per-mille of screen height; 60 on a 1920-pixel screen gives 115.
-			font100 = (int)((float)100 * Screen.height / 1000.0f);
-			font60 = (int)((float)60 * Screen.height / 1000.0f);
-			font40 = (int)((float)40 * Screen.height / 1000.0f);
-			font32 = (int)((float)32 * Screen.height / 1000.0f);
-			font24 = (int)((float)24 * Screen.height / 1000.0f);
-			font16 = (int)((float)16 * Screen.height / 1000.0f);
+			font100 = (int)(100f * Screen.height / 1000.0f);
+			font60 = (int)(60f * Screen.height / 1000.0f);
+			font40 = (int)(40f * Screen.height / 1000.0f);
+			font32 = (int)(32f * Screen.height / 1000.0f);
+			font24 = (int)(24f * Screen.height / 1000.0f);
+			font16 = (int)(16f * Screen.height / 1000.0f);
 			// Set once so later Init calls keep the first computed sizes.
 			yetFont = false;
 		}

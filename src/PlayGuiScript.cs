@@ -173,7 +173,7 @@ public class PlayGuiScript : MonoBehaviour {
 	}
 
 	private void SetTitle() {
-		guiTitle.guiText.text = ("<size=" + GrUtil.font40 + ">Bird Hunting</size>");
+		guiTitle.guiText.text = "<size=" + GrUtil.font40 + ">Bird Hunting</size>";
 	}
 	private void RequestHit() {
 		RequestSetCurrent();
@@ -192,8 +192,8 @@ public class PlayGuiScript : MonoBehaviour {
 		guiTime.guiText.text = "<size=" + GrUtil.font40 + ">limit " + limit.ToString("f0") + " | time " + time.ToString("f2") + " sec</size>";
 	}
 	private void RequestSetCurrent() {
-		guiScore.guiText.text = "<size=" + GrUtil.font40 + ">stage " + (int)UserScript.Get<int>(UserScript.CURRENT_LEVEL)
-			+ " high " + (int)UserScript.Get<int>(UserScript.LEVEL_HIGH)
+		guiScore.guiText.text = "<size=" + GrUtil.font40 + ">stage " + UserScript.Get<int>(UserScript.CURRENT_LEVEL)
+			+ " high " + UserScript.Get<int>(UserScript.LEVEL_HIGH)
 			+ System.Environment.NewLine
 			+ "point " + UserScript.GetPoint()
 			+ " total " + UserScript.GetAllPoint()
@@ -207,8 +207,7 @@ public class PlayGuiScript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Only the result screen needs per-frame polling; the share buttons are checked there.
-		TYPE_UPDATE update = typeUpdate;
-		switch (update) {
+		switch (typeUpdate) {
 		case TYPE_UPDATE.RESULT:
 			UpdateShare();
 			UpdateResult();

@@ -323,8 +323,7 @@ public static class UserScript {
 		bf.Binder = new PlayerBinder();
 		string base64 = PlayerPrefs.GetString(prefKey);
 		MemoryStream ms = new MemoryStream(Convert.FromBase64String(base64));
-		T t = (T)bf.Deserialize(ms);
-		return t;
+		return (T)bf.Deserialize(ms);
 	}
 
 	// only the types stored in the player data may be read back
